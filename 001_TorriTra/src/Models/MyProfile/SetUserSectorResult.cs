@@ -1,0 +1,10 @@
+namespace TorriTra.Models.MyProfile
+{
+   /// <summary>
+   /// Wraps SetUserSectorResponse in the common envelope.
+   /// </summary>
+   public class SetUserSectorResult : BaseResultModel
+    {
+        public SetUserSectorResponse Result { get; set; }
+    }
+}
