@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using TorriTra.Services.Feedbacks;
 using TorriTra.Services.Navigation;
 using TorriTra.ViewModels;
 using TorriTra.Views;

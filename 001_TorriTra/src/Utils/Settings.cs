@@ -41,6 +41,7 @@ namespace TorriTra.Utils
         private static readonly bool isKVKKValue = false;
         private static readonly bool IsAppFirstRunValue = false;
         private static readonly List<int> UserCategoryFilterListKeyDefault = new List<int>();
+        private static readonly string ApiAddressDefault = string.Empty;
 
 
         #region Setting Constants
@@ -68,6 +69,7 @@ namespace TorriTra.Utils
         private const string KVKKKey = "isKVKK";
         private const string IsAppFirstRunKey = "isAppFirstRunKey";
         private const string UserCategoryFilterListKey = "user_category_filter_list_key";
+        private const string ApiAddressKey = "api_address_key";
 
 
         #endregion
@@ -218,6 +220,26 @@ namespace TorriTra.Utils
                 var jsonData = JsonConvert.SerializeObject(value);
                 AppSettings.AddOrUpdateValue(UserCategoryFilterListKey, jsonData);
             }
+        }
+    
+
+        /// <summary>
+        /// Empty unless set. When set, the services send their requests to this address in place of
+        /// the scheme and host written in their URLs.
+        /// </summary>
+        public static string ApiAddress
+        {
+            get => AppSettings.GetValueOrDefault(ApiAddressKey, ApiAddressDefault);
+            set => AppSettings.AddOrUpdateValue(ApiAddressKey, value);
+        }
+
+        /// <summary>
+        /// The service URL as written, or its path on ApiAddress when that is set.
+        /// </summary>
+        public static string ApiUrl(string url)
+        {
+            var apiAddress = ApiAddress;
+            return string.IsNullOrEmpty(apiAddress) ? url : apiAddress.TrimEnd('/') + new System.Uri(url).PathAndQuery;
         }
     }
 }

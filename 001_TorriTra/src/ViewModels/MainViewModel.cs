@@ -107,7 +107,7 @@ namespace TorriTra.ViewModels
             {
                 return new Command(() =>
                 {
-                    _dialogService.ShowGenericPhoneDialog("Ok", "Title Place", "Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor", "infoLogo",cancelButtonTitle: "Cancel");
+                    _dialogService.ShowGenericPhoneDialog("Ok", "Title Place", "Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor", "infoLogo",cancelText: "Cancel");
                 });
             }
         }
@@ -173,6 +173,12 @@ namespace TorriTra.ViewModels
                                 break;
                             case "Kolay":
                                 await _navigationService.NavigateToAsync<SytefenMobilViewModel>("Kolay");
+                                break;
+                            case "UserGroups":
+                                await _navigationService.NavigateToAsync(typeof(UserGroupViewModel));
+                                break;
+                            case "Educations":
+                                await _navigationService.NavigateToAsync<AnnouncementViewModel>(MainPageNavEnums.Educations);
                                 break;
                         }
                     // If a navigation throws, this line is skipped and IsBusy stays true, blocking

@@ -316,8 +316,8 @@ namespace TorriTra.ViewModels
             {
                 return new Command(() =>
                 {
-                    _dialogService.ShowGenericPhoneDialog("Onay", "KVKK onay metni", App.KVKK, cancelButtonTitle: "Red",
-                        submitParameter: KVKKAcceptedCommand, cancelCommand: KVKKCanceledCommand);
+                    _dialogService.ShowGenericPhoneDialog("Onay", "KVKK onay metni", App.KVKK, cancelText: "Red",
+                        okCommand: KVKKAcceptedCommand, cancelCommand: KVKKCanceledCommand);
                 });
             }
         }
@@ -371,8 +371,8 @@ namespace TorriTra.ViewModels
             // flag is set.
             if (!Settings.IsKVKK)
             {
-                _dialogService.ShowGenericPhoneDialog("Onay", "KVKK onay metni", App.KVKK, cancelButtonTitle: "Red",
-                    submitParameter: KVKKAcceptedCommand, cancelCommand: KVKKCanceledCommand, submitModel: customer);
+                _dialogService.ShowGenericPhoneDialog("Onay", "KVKK onay metni", App.KVKK, cancelText: "Red",
+                    okCommand: KVKKAcceptedCommand, cancelCommand: KVKKCanceledCommand, data: customer);
                 return;
             }
 

@@ -1,5 +1,4 @@
 using TorriTra.Models;
-using TorriTra.Models.Cohort;
 using TorriTra.Services.Dialog;
 using TorriTra.Services.Navigation;
 using TorriTra.Services.OnlineOperation;

@@ -8,7 +8,6 @@ using TorriTra.Services.MyProfile;
 using TorriTra.Services.Navigation;
 using TorriTra.Services.NotificationSetting;
 using Xamarin.Forms;
-using TorriTra.Pages;
 using System.Collections.ObjectModel;
 using System.Linq;
 using TorriTra.Models;

@@ -36,7 +36,7 @@ namespace TorriTra.Services.Announcement
                     count = 0;
                 }
 
-                string url = "https://mobile.exportunion.example/api/Message/GetMessages";
+                string url = Settings.ApiUrl("https://mobile.exportunion.example/api/Message/GetMessages");
 
                 AnnouncementRequestModel body = new AnnouncementRequestModel();
 
@@ -79,7 +79,7 @@ namespace TorriTra.Services.Announcement
 
             using (var http = new HttpClient())
             {
-                string url = "https://mobile.exportunion.example/api/Message/GetMessages";
+                string url = Settings.ApiUrl("https://mobile.exportunion.example/api/Message/GetMessages");
 
                 AnnouncementRequestModel body = new AnnouncementRequestModel();
 
@@ -118,7 +118,7 @@ namespace TorriTra.Services.Announcement
 
             using (var http = new HttpClient())
             {
-                string url = "https://mobile.exportunion.example/api/Message/GetMessages";
+                string url = Settings.ApiUrl("https://mobile.exportunion.example/api/Message/GetMessages");
 
                 AnnouncementRequestModel body = new AnnouncementRequestModel();
 
@@ -150,7 +150,7 @@ namespace TorriTra.Services.Announcement
         {
             using (var http = new HttpClient())
             {
-                string url = "https://mobile.exportunion.example/api/Message/SetFavoriteMessage";
+                string url = Settings.ApiUrl("https://mobile.exportunion.example/api/Message/SetFavoriteMessage");
 
                 var body = new AnnouncementFavoriteModel()
                 {
@@ -184,7 +184,7 @@ namespace TorriTra.Services.Announcement
         {
             using (var http = new HttpClient())
             {
-                string url = "https://mobile.exportunion.example/api/Message/MessageReadNotification";
+                string url = Settings.ApiUrl("https://mobile.exportunion.example/api/Message/MessageReadNotification");
 
                 var body = new AnnouncementSetReadRequestModel()
                 {

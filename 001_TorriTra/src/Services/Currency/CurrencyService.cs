@@ -1,5 +1,6 @@
 using System;
 using TorriTra.Models;
+using TorriTra.Utils;
 using TorriTra.ResponseModels.Currency;
 using Newtonsoft.Json;
 using System.Net.Http;
@@ -17,7 +18,7 @@ namespace TorriTra.Services.Currency
         {
             using (var http = new HttpClient())
             {
-                var url = "https://mobile.exportunion.example/api/Common/GetCurrencies";
+                var url = Settings.ApiUrl("https://mobile.exportunion.example/api/Common/GetCurrencies");
 
                 var response = await http.GetAsync(url);
 

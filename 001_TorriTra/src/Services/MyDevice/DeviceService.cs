@@ -26,7 +26,7 @@ namespace TorriTra.Services.MyDevice
         {
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Common/GetPublicKey";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Common/GetPublicKey");
 
             var httpResponseMessage =  await client.GetAsync(url);
 
@@ -61,7 +61,7 @@ namespace TorriTra.Services.MyDevice
         {
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Customer/RegisterUser";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/RegisterUser");
 
             // Os is the runtime platform in upper case, for example Android becomes ANDROID.
             var ss = JsonConvert.SerializeObject(new RegisterModel()

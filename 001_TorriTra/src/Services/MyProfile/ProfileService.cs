@@ -27,7 +27,7 @@ namespace TorriTra.Services.MyProfile
             var email = "SearchName";
             var interests = "";
 
-            var url = "https://api.tradeportal.example/api/Customer/GetSectors";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/GetSectors");
             var requestData = new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>(email, interests)
@@ -48,7 +48,7 @@ namespace TorriTra.Services.MyProfile
 
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Customer/GetUserSectors";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/GetUserSectors");
             // Sectors are looked up by the stored device code. CheckDevice writes that code as the
             // device id and public key joined by an underscore.
             var requestData = new List<KeyValuePair<string, string>>
@@ -71,7 +71,7 @@ namespace TorriTra.Services.MyProfile
 
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Customer/SetUserSector";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/SetUserSector");
 
             // Status true adds the sector. RemoveUserSector posts to the same endpoint with Status
             // false.
@@ -101,7 +101,7 @@ namespace TorriTra.Services.MyProfile
 
             // This is the same endpoint as SetUserSector; only Status false tells the server to
             // remove the sector.
-            var url = "https://api.tradeportal.example/api/Customer/SetUserSector";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/SetUserSector");
 
             var ss = JsonConvert.SerializeObject(new SectorRequestModel()
             {
@@ -126,7 +126,7 @@ namespace TorriTra.Services.MyProfile
 
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Customer/UpdateProfileInfo";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/UpdateProfileInfo");
 
             // A new model is built instead of sending the caller's, so only these five fields and
             // the device code are set.
@@ -157,7 +157,7 @@ namespace TorriTra.Services.MyProfile
 
             using var client = new HttpClient();
 
-            var url = "https://api.tradeportal.example/api/Customer/GetProfileInfo";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/GetProfileInfo");
             var requestData = new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>("DeviceCode", Settings.DeviceCode)
@@ -180,7 +180,7 @@ namespace TorriTra.Services.MyProfile
 
             // Frequency changes go through the profile update endpoint and set only the device
             // code and the frequency id.
-            var url = "https://api.tradeportal.example/api/Customer/UpdateProfileInfo";
+            var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/UpdateProfileInfo");
 
             var ss = JsonConvert.SerializeObject(new CustomerInfoModel()
             {

@@ -24,7 +24,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/GetAllNotificationGroups";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/GetAllNotificationGroups");
                 var content = new FormUrlEncodedContent(new[]
                 {
                     new KeyValuePair<string, string>("DeviceCode", Settings.DeviceCode),
@@ -53,7 +53,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/GetAllNotificationCategories";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/GetAllNotificationCategories");
                 var content = new FormUrlEncodedContent(new[]
                 {
                     new KeyValuePair<string, string>("DeviceCode", Settings.DeviceCode),
@@ -75,7 +75,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/UpdateNotificationCategory";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/UpdateNotificationCategory");
                 // Status is sent negated, so a model with Status true posts "False" and Status
                 // false posts "True"; bool.ToString gives the capitalised form.
                 var content = new FormUrlEncodedContent(new[]
@@ -104,7 +104,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/UpdateNotificationGroup";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/UpdateNotificationGroup");
                 // Status is negated here the same way as for categories, and the group id is read
                 // from model.NotificationCategoryId, so callers must put the group's id in that
                 // property.
@@ -135,7 +135,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/UpdateAllNotificationCategories";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/UpdateAllNotificationCategories");
 
                 var model = new UpdateCategoryModel()
                 {
@@ -163,7 +163,7 @@ namespace TorriTra.Services.NotificationSetting
 
             using (var client = new HttpClient())
             {
-                var url = "https://api.notifications.example/api/Notification/UpdateAllNotificationGroups";
+                var url = Settings.ApiUrl("https://api.notifications.example/api/Notification/UpdateAllNotificationGroups");
 
                 var model = new UpdateCategoryModel()
                 {

@@ -1,5 +1,5 @@
 using TorriTra.Models;
-using TorriTra.Models.Cohort;
+using TorriTra.Utils;
 using TorriTra.Models.MyProfile;
 using TorriTra.Models.OnlineOperation;
 using Newtonsoft.Json;
@@ -21,7 +21,7 @@ namespace TorriTra.Services.OnlineOperation
             // A new HttpClient is created and disposed for each call.
             using (var client = new HttpClient())
             {
-                var url = $"https://mobile.portal.example/api/Common/GetSytefenMenu";
+                var url = Settings.ApiUrl($"https://mobile.portal.example/api/Common/GetSytefenMenu");
                 var result = await client.GetAsync(url);
                 // The HTTP status is not checked, so an error response body is still parsed.
                 // Blocking on Result here waits for the body synchronously.

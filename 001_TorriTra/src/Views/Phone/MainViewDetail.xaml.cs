@@ -1,4 +1,3 @@
-using TorriTra.Models.Base;
 using TorriTra.Services.Dialog;
 using System;
 using System.Diagnostics;
