@@ -132,9 +132,21 @@ namespace TorriTra.Tests
             }
         }
 
-        public Task<string> WaitForScreen(string text) => WaitFor(() => Output.LastOrDefault(line => line.Contains(text)));
+        int _linesSeen;
+
+        /// <summary>
+        /// Waits for a line holding the text among those written since the last line it found.
+        /// </summary>
+        public async Task<string> WaitForScreen(string text)
+        {
+            var index = await WaitFor(() => Output.Skip(_linesSeen).Select((line, i) => line.Contains(text) ? (int?)i : null).FirstOrDefault(i => i != null));
+            _linesSeen += index.Value + 1;
+            return Output.ElementAt(_linesSeen - 1);
+        }
 
         public static IEnumerable<T> All<T>(Element root) => ((IElementController)root).Descendants().OfType<T>();
+
+        public static bool Shows(Element root, string text) => All<Label>(root).Any(l => l.Text == text && l.IsVisible);
 
         public static Button ButtonWithText(Element root, string text) => All<Button>(root).First(b => b.Text == text);
 
