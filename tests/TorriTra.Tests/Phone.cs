@@ -35,6 +35,8 @@ namespace TorriTra.Tests
 
         public static ApiState Api => ApiServerInstance.Value.State;
 
+        public static string ApiUrl => ApiServerInstance.Value.Url;
+
         public DeviceState Device => Api.Find(Settings.DeviceCode);
 
         static Phone()
