@@ -6,7 +6,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Android.App;
-using Android.OS;
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -28,14 +27,6 @@ namespace Xamarin.Forms.Platform.Android
             };
             Show(application.MainPage);
             application.SendStart();
-        }
-
-        protected override void OnCreate(Bundle savedInstanceState)
-        {
-        }
-
-        protected override void OnResume()
-        {
         }
 
         public override void OnBackPressed()
