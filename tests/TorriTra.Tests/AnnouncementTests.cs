@@ -16,8 +16,7 @@ namespace TorriTra.Tests
         /// </summary>
         static async Task<(AnnouncementView Page, AnnouncementViewModel List)> Open(Phone phone, string button)
         {
-            await phone.Tap(Phone.ButtonWithText(phone.Home, button));
-            var page = await phone.WaitFor(() => phone.Top as AnnouncementView);
+            var page = await phone.Open<AnnouncementView>(button);
             var list = (AnnouncementViewModel)page.BindingContext;
             await phone.WaitFor(() => !list.IsLoading);
             return (page, list);

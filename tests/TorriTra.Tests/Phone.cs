@@ -63,7 +63,7 @@ namespace TorriTra.Tests
         /// A fresh install: empty settings, the API setting on the stand-in, the first-run wait
         /// already behind it; then MainActivity is created and resumed on the main thread.
         /// </summary>
-        public static async Task<Phone> Launch(NetworkAccess network = NetworkAccess.Internet, bool waitForHome = true)
+        public static async Task<Phone> Launch(NetworkAccess network = NetworkAccess.Internet)
         {
             var home = Path.Combine(Path.GetTempPath(), "torritra-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
@@ -80,7 +80,7 @@ namespace TorriTra.Tests
                 phone.Activity.PerformCreate(new Bundle());
                 phone.Activity.PerformResume();
             });
-            if (waitForHome && network == NetworkAccess.Internet)
+            if (network == NetworkAccess.Internet)
                 await phone.WaitFor(() => phone.Home?.BindingContext is ViewModels.MainViewModel vm && vm.Currency != null);
             return phone;
         }
@@ -153,6 +153,15 @@ namespace TorriTra.Tests
         public static Button ButtonWithText(Element root, string text) => All<Button>(root).First(b => b.Text == text);
 
         public Task Tap(Button button) => OnMain(button.SendClicked);
+
+        /// <summary>
+        /// Taps the home's button and waits for the screen it opens.
+        /// </summary>
+        public async Task<T> Open<T>(string button) where T : Page
+        {
+            await Tap(ButtonWithText(Home, button));
+            return await WaitFor(() => Top != Home ? Top as T : null);
+        }
 
         /// <summary>
         /// The cell a ListView shows for its index-th item, as the renderer would make it.

@@ -29,8 +29,7 @@ namespace TorriTra.Tests
                 phone.Device.Profile.Phone = "05321234567";
                 phone.Device.Sectors.Add(1);
             }
-            await phone.Tap(Phone.ButtonWithText(phone.Home, "Profil"));
-            var page = await phone.WaitFor(() => phone.Top as MyProfileView);
+            var page = await phone.Open<MyProfileView>("Profil");
             await phone.WaitFor(() => page.FindByName<Entry>("nameEntry").Text == "Ayşe" && Phone.Shows(page, "Tekstil"));
             var save = Phone.All<Button>(page).Single(b => b.WidthRequest == 70);
             var email = page.FindByName<Entry>("emailEntry");

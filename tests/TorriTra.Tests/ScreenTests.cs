@@ -13,12 +13,6 @@ namespace TorriTra.Tests
 {
     public class ScreenTests
     {
-        static async Task<T> Open<T>(Phone phone, string button) where T : Page
-        {
-            await phone.Tap(Phone.ButtonWithText(phone.Home, button));
-            return await phone.WaitFor(() => phone.Top as T);
-        }
-
         static string WebAddress(Page page) => ((UrlWebViewSource)Phone.All<WebView>(page).Single().Source).Url;
 
         static Task Back(Phone phone) => phone.Tap(Phone.All<Button>(phone.Top).First(b => b.Text == null));
@@ -27,7 +21,7 @@ namespace TorriTra.Tests
         public async Task OnlineOperations_ListTheMenuWithUserId_FaalItemNeedsAProfileEmail()
         {
             var phone = await Phone.Launch();
-            var page = await Open<OnlineOperationView>(phone, "Online İşlemler");
+            var page = await phone.Open<OnlineOperationView>("Online İşlemler");
             var operations = ((OnlineOperationViewModel)page.BindingContext).OnlineOperations;
             await phone.WaitFor(() => operations.Count == 5);
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, operations.Select(o => o.DisplayOrder));
@@ -71,14 +65,14 @@ namespace TorriTra.Tests
             };
             foreach (var (button, address) in pages)
             {
-                var page = await Open<Page>(phone, button);
+                var page = await phone.Open<Page>(button);
                 Assert.Equal(address, WebAddress(page));
                 Assert.True(Phone.Shows(page, button));
                 await Back(phone);
                 await phone.WaitFor(() => phone.Top is MainViewDetail);
             }
 
-            var contact = await Open<ContactView>(phone, "İletişim");
+            var contact = await phone.Open<ContactView>("İletişim");
             var web = Phone.All<WebView>(contact).Single();
             await phone.OnMain(() => web.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "whatsapp://send?phone=905321234567")));
             var call = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "tel:4440000");
@@ -87,7 +81,7 @@ namespace TorriTra.Tests
             Assert.Equal("[launcher] tel:4440000", await phone.WaitForScreen("[launcher]"));
             await Back(phone);
 
-            var portal = await Open<SytefenMobilView>(phone, "Portal Kampüs");
+            var portal = await phone.Open<SytefenMobilView>("Portal Kampüs");
             await phone.OnMain(() => Phone.All<WebView>(portal).Single().SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "zoomus://join?id=1")));
             await phone.WaitFor(() => phone.Popup != null && Phone.Shows(phone.Popup, "Bu uygulama telefonunuzda yüklü değil."));
         }
@@ -96,7 +90,7 @@ namespace TorriTra.Tests
         public async Task Settings_ShowFrequencyCategoriesAndGroups_AndStoreEachChange()
         {
             var phone = await Phone.Launch();
-            var page = await Open<SettingsView>(phone, "Ayarlar");
+            var page = await phone.Open<SettingsView>("Ayarlar");
             var settings = (SettingsViewModel)page.BindingContext;
             await phone.WaitFor(() => settings.Categories.Count == 6 && settings.Groups.Count == 5 && settings.NotificationId == 2);
             string Tick(string name) => ((FileImageSource)page.FindByName<Image>(name).Source).File;
@@ -125,7 +119,7 @@ namespace TorriTra.Tests
         public async Task Back_FromAScreenReturnsToTheHome()
         {
             var phone = await Phone.Launch();
-            await Open<SettingsView>(phone, "Ayarlar");
+            await phone.Open<SettingsView>("Ayarlar");
 
             await Back(phone);
 

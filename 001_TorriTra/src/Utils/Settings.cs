@@ -221,7 +221,6 @@ namespace TorriTra.Utils
                 AppSettings.AddOrUpdateValue(UserCategoryFilterListKey, jsonData);
             }
         }
-    
 
         /// <summary>
         /// Empty unless set. When set, the services send their requests to this address in place of
