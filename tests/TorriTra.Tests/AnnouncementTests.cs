@@ -63,8 +63,8 @@ namespace TorriTra.Tests
             var first = list.Announcements[0];
             var star = RowButton(page, 0, 30);
             await phone.Tap(star);
-            await phone.WaitFor(() => phone.Device.Favorites.Contains(first.Id));
-            Assert.Equal("favorite", ((FileImageSource)((Image)((Grid)star.Parent).Children[0]).Source).File);
+            await phone.WaitFor(() => ((FileImageSource)((Image)((Grid)star.Parent).Children[0]).Source).File == "favorite");
+            Assert.Contains(first.Id, phone.Device.Favorites);
 
             await phone.Tap(RowButton(page, 0, 20));
             await phone.WaitForScreen($"[share] {first.Title} | {first.Title} | {first.Url}");
