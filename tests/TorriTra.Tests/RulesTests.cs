@@ -155,17 +155,17 @@ namespace TorriTra.Tests
         }
 
         [Fact]
-        public async Task DeviceService_JoinsTheStoredCodeAndThePublicKey()
+        public async Task DeviceService_JoinsTheStoredCodeAndThePublicKey_OnEveryCheck()
         {
             await Phone.Launch();
             var service = new DeviceService();
-            var stored = Settings.DeviceCode;
+            var stored = Settings.PureDeviceCode;
 
             await service.CheckDevice();
 
             Assert.Equal(stored + "_" + Phone.Api.PublicKey, Settings.DeviceCode);
             Assert.Equal(stored, Settings.PureDeviceCode);
-            Settings.DeviceCode = "";
+            Settings.PureDeviceCode = "";
             Assert.NotEqual(service.GetDeviceCode(), service.GetDeviceCode());
         }
 
@@ -206,6 +206,7 @@ namespace TorriTra.Tests
             Assert.Null(await new CurrencyService().GetCurrencies());
             Assert.Null(await new OnlineOperationService().GetOnlineOperationMenuItems());
             Assert.Null(await new DeviceService().GetPublicKey());
+            Assert.False(await new DeviceService().RegisterDevice(Settings.DeviceCode));
             Assert.Null(await new AnnouncementService().GetAnnouncements(false));
             Assert.False(await new AnnouncementService().SetFavorite(1, false));
             Assert.False(await new AnnouncementService().SetAnnouncementRead(1));

@@ -17,10 +17,10 @@ namespace TorriTra.Services.MyDevice
         /// </summary>
         public string GetDeviceCode()
         {
-            if (string.IsNullOrEmpty(Settings.DeviceCode))
+            if (string.IsNullOrEmpty(Settings.PureDeviceCode))
                 return Guid.NewGuid().ToString();
             else
-                return Settings.DeviceCode;
+                return Settings.PureDeviceCode;
         }
         public async Task<string> GetPublicKey()
         {
@@ -80,6 +80,9 @@ namespace TorriTra.Services.MyDevice
 
             var result = JsonConvert.DeserializeObject<RegisterResultModel>(
                 httpResponseMessage.Content.ReadAsStringAsync().Result);
+
+            if (result == null || result.Result == null)
+                return false;
 
             return result.Result.Success;
         }
