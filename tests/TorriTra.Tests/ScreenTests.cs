@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Com.OneSignal;
 using TorriTra.Models;
+using TorriTra.Services.Navigation;
 using TorriTra.Utils;
 using TorriTra.ViewModels;
 using TorriTra.Views.Phone;
@@ -116,10 +117,14 @@ namespace TorriTra.Tests
         }
 
         [Fact]
-        public async Task Back_FromAScreenReturnsToTheHome()
+        public async Task Back_FromAScreenReturnsToTheHome_PastAPageRemovedFromTheStack()
         {
             var phone = await Phone.Launch();
             await phone.Open<SettingsView>("Ayarlar");
+            var navigation = AppContainer.Resolve<INavigationService>();
+            await phone.OnMain(() => navigation.NavigateToAsync<ContactViewModel>());
+            await phone.WaitFor(() => phone.Top is ContactView);
+            await phone.OnMain(() => navigation.RemoveLastFromBackStackAsync());
 
             await Back(phone);
 

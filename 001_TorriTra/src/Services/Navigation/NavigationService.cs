@@ -169,6 +169,7 @@ namespace TorriTra.Services.Navigation
                         BarBackgroundColor = (Color)Application.Current.Resources["White"],
                         BarTextColor = (Color)Application.Current.Resources["DarkTextColor"]
                     };
+                    (CurrentApplication.MainPage as MainView).Detail = navigationPage;
                 }
                 else
                 {
@@ -190,9 +191,9 @@ namespace TorriTra.Services.Navigation
 
             if (mainPage != null)
             {
-                // Removes the page just below the top. The stack must hold at least two pages, or
-                // the index is out of range.
-                mainPage.Navigation.RemovePage(mainPage.Navigation.NavigationStack[mainPage.Navigation.NavigationStack.Count - 2]);
+                // Removes the page just below the top of the detail stack. The stack must hold at
+                // least two pages, or the index is out of range.
+                mainPage.Detail.Navigation.RemovePage(mainPage.Detail.Navigation.NavigationStack[mainPage.Detail.Navigation.NavigationStack.Count - 2]);
             }
 
             return Task.FromResult(true);
