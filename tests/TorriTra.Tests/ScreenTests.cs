@@ -27,6 +27,7 @@ namespace TorriTra.Tests
             await phone.WaitFor(() => operations.Count == 5);
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, operations.Select(o => o.DisplayOrder));
             Assert.Equal("https://online.portal.example/faaliyet-belgesi?userid=" + Settings.PureDeviceCode, operations[2].Url);
+            Assert.Equal("https://online.portal.example/ihracat_istatistikleri?userid=" + Settings.PureDeviceCode, operations[1].Url);
 
             var items = Phone.All<CollectionView>(page).Single();
             Task TapItem(OnlineOperationModel item) => phone.OnMain(() =>

@@ -60,10 +60,9 @@ namespace TorriTra.ViewModels
                 }
                 onlineOperationItem.Url = onlineOperationItem.Url + "?userid=" + Settings.DeviceCode;
 
-                // The cut at the first underscore runs after the userid query is appended, so an
-                // underscore anywhere in the address also drops the query. For "x_y?userid=5" the
-                // result is "x".
-                int index = onlineOperationItem.Url.IndexOf("_");
+                // The cut at the first underscore after the userid query leaves the bare device id,
+                // so "x_y?userid=5_k" becomes "x_y?userid=5".
+                int index = onlineOperationItem.Url.IndexOf("_", onlineOperationItem.Url.LastIndexOf("?userid="));
                 if(index > 0)
                     onlineOperationItem.Url = onlineOperationItem.Url.Substring(0, index); 
 
