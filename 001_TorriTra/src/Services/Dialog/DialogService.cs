@@ -16,9 +16,9 @@ namespace TorriTra.Services.Dialog
     {
         public void ShowResultPopup(string message, string title, string okText, bool isSucces , ICommand onClosedCommand = null)
         {
-                // A result popup shows the message with one button, animated, and does not close
-                // on a background tap. onClosedCommand runs as its OK command.
-                ShowGenericPhoneDialog(okText, null, message, null, null, false, onClosedCommand, null, null, true, false);
+                // A result popup shows the title and message with one button, animated, and does
+                // not close on a background tap. onClosedCommand runs as its OK command.
+                ShowGenericPhoneDialog(okText, title, message, null, null, false, onClosedCommand, null, null, true, false);
         }
 
         public void ShowGenericPhoneDialog(string okText, string title = null, string message = null, string imageSource = null, string cancelText = null, bool isCloseButtonVisible = false, ICommand okCommand = null, ICommand cancelCommand = null, object data = null, bool animate = true, bool closeOnBackgroundClick=false)

@@ -73,18 +73,18 @@ namespace TorriTra.Views.Phone
             backButton.IsEnabled = false;
         }
 
-        private void SearchBar_Unfocused(object sender, FocusEventArgs e)
+        private async void SearchBar_Unfocused(object sender, FocusEventArgs e)
         {
             // Slides the bar back off-screen by the page width and re-enables the back button.
             searchBar.TranslateTo(Application.Current.MainPage.Width, 0, 400);
-            Task.Delay(400);
+            await Task.Delay(400);
             backButton.IsEnabled = true;
         }
 
-        private void CrossImage_Tapped(object sender, EventArgs e)
+        private async void CrossImage_Tapped(object sender, EventArgs e)
         {
             searchBar.TranslateTo(Application.Current.MainPage.Width, 0, 400);
-            Task.Delay(400);
+            await Task.Delay(400);
             backButton.IsEnabled = true;
         }
 
