@@ -33,14 +33,14 @@ namespace TorriTra.Droid
 
             var pixelWidth = this.Resources.DisplayMetrics.WidthPixels;
             float scale = Resources.DisplayMetrics.Density;
-            // Converts pixels to dp and truncates, e.g. 1080 px at density 2.625 gives 1079.5 /
-            // 2.625 = 411.2, stored as 411.
-            double dp = (pixelWidth - 0.5f) / scale;
+            // Converts pixels to dp and truncates, e.g. 1080 px at density 2.625 gives 1080 /
+            // 2.625 = 411.4, stored as 411.
+            double dp = pixelWidth / scale;
             int width = (int)dp;
             App.DeviceWidth = width;
 
             var pixelHeight = this.Resources.DisplayMetrics.HeightPixels;
-            dp = (pixelHeight - 0.5f) / scale;
+            dp = pixelHeight / scale;
             int height = (int)dp;
 
             App.DeviceHeight = height;
@@ -77,9 +77,9 @@ namespace TorriTra.Droid
             var additionalData = payload.additionalData;
             if (additionalData != null)
             {                
-                // Id must be present and numeric, otherwise Convert throws before any other
-                // setting is written.
-                Settings.MessageId = System.Convert.ToInt32(additionalData["Id"].ToString());
+                // A missing Id stores 0; a present one must be numeric, otherwise Convert throws
+                // before any other setting is written.
+                Settings.MessageId = additionalData.ContainsKey("Id") ? System.Convert.ToInt32(additionalData["Id"].ToString()) : 0;
 
                 if (additionalData.ContainsKey("Url"))
                 {

@@ -164,6 +164,13 @@ namespace TorriTra.Tests
             });
             Assert.IsType<MainView>(Application.Current.MainPage);
             Assert.False(Settings.NotificationReceived);
+
+            await phone.OnMain(() =>
+            {
+                OneSignal.Current.OpenNotification(new Dictionary<string, object> { ["Url"] = "https://mobile.exportunion.example/Message/Detail/9" });
+                phone.Activity.PerformResume();
+            });
+            Assert.Equal("https://mobile.exportunion.example/Message/Detail/9", WebAddress(await phone.WaitFor(() => phone.Top as PushDetailView)));
             phone.AssertNoCrash();
         }
     }
