@@ -4,7 +4,7 @@ using Xamarin.Forms.Xaml;
 namespace TorriTra.Views.Phone
 {
 	[XamlCompilation (XamlCompilationOptions.Compile)]
-	public partial class OnlineOperationDetailView : global::Xamarin.Forms.ContentPage
+	public partial class OnlineOperationDetailView : ContentPage
 	{
 		public OnlineOperationDetailView ()
 		{
