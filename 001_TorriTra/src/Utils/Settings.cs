@@ -32,7 +32,7 @@ namespace TorriTra.Utils
         /// This list is not used by the UserSectorList getter, which builds a new empty list
         /// instead.
         /// </summary>
-        private static readonly List<SectorMinimizedModel> UserSectorListKeyDefault1 = new List<SectorMinimizedModel>();
+        private static readonly List<SectorMinimizedModel> UserSectorListKeyDefault = new List<SectorMinimizedModel>();
         private static readonly bool IsGroupMessageDefault = false;
         private static readonly bool NotificationReceivedValue = false;
         private static readonly string PushTokenValue = string.Empty;
@@ -59,7 +59,7 @@ namespace TorriTra.Utils
         private const string PureDeviceCodeKey = "pure_device_code_key";
         private const string DeviceCodeKey = "device_code_key";
         private const string AppVersionKey = "app_version";
-        private const string UserSectorListKey1 = "user_sector_list_key";
+        private const string UserSectorListKey = "user_sector_list_key";
         private const string IsGroupMessageKey = "isGroupMessage";
         private const string NotificationReceivedKey = "NotificationReceived";
         private const string PushTokenKey = "PushTokenkey";
@@ -126,7 +126,7 @@ namespace TorriTra.Utils
         {
             get
             {
-                var userSectorListString = AppSettings.GetValueOrDefault(UserSectorListKey1, string.Empty);
+                var userSectorListString = AppSettings.GetValueOrDefault(UserSectorListKey, string.Empty);
                 List<SectorMinimizedModel> userSectorList;
 
                 // A missing or empty entry gives an empty list, never null.
@@ -144,7 +144,7 @@ namespace TorriTra.Utils
                 // Serialising null stores "null", which later deserialises to null, and then the
                 // OrderBy call above throws.
                 var jsonData = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(UserSectorListKey1, jsonData);
+                AppSettings.AddOrUpdateValue(UserSectorListKey, jsonData);
             }
         }
 
@@ -202,17 +202,17 @@ namespace TorriTra.Utils
         {
             get
             {
-                var userSectorListString = AppSettings.GetValueOrDefault(UserCategoryFilterListKey, string.Empty);
-                List<int> userSectorList;
+                var userCategoryFilterListString = AppSettings.GetValueOrDefault(UserCategoryFilterListKey, string.Empty);
+                List<int> userCategoryFilterList;
 
                 // A missing entry gives an empty list. A stored "null" deserialises to null and is
                 // returned as is.
-                if (string.IsNullOrEmpty(userSectorListString))
-                    userSectorList = new List<int>();
+                if (string.IsNullOrEmpty(userCategoryFilterListString))
+                    userCategoryFilterList = new List<int>();
                 else
-                    userSectorList = JsonConvert.DeserializeObject<List<int>>(userSectorListString);
+                    userCategoryFilterList = JsonConvert.DeserializeObject<List<int>>(userCategoryFilterListString);
 
-                return userSectorList;
+                return userCategoryFilterList;
             }
             set
             {
