@@ -165,14 +165,14 @@ namespace TorriTra.Services.Announcement
                 var resp = await http.PostAsync(url, data);
 
                 var resContent = resp.Content.ReadAsStringAsync().Result;
-                var announcements = JsonConvert.DeserializeObject<AnnouncementFavoriteResultModel>(resContent);
+                var result = JsonConvert.DeserializeObject<AnnouncementFavoriteResultModel>(resContent);
 
-                if (announcements == null || announcements.Result == null)
+                if (result == null || result.Result == null)
                 {
                     return false;
                 }
 
-                return announcements.Result.Success;
+                return result.Result.Success;
             }
         }
 
@@ -197,9 +197,9 @@ namespace TorriTra.Services.Announcement
                 var resp = await http.PostAsync(url, data);
 
                 var resContent = resp.Content.ReadAsStringAsync().Result;
-                var announcements = JsonConvert.DeserializeObject<BaseResultModel>(resContent);
+                var result = JsonConvert.DeserializeObject<BaseResultModel>(resContent);
 
-                if (announcements == null || string.IsNullOrWhiteSpace(announcements.Message))
+                if (result == null || string.IsNullOrWhiteSpace(result.Message))
                 {
                     return false;
                 }

@@ -24,12 +24,12 @@ namespace TorriTra.Services.Currency
 
                 var content = response.Content.ReadAsStringAsync().Result;
 
-                CurrencyResponseModel list = JsonConvert.DeserializeObject<CurrencyResponseModel>(content);
-                if (list == null)
+                CurrencyResponseModel currencyResponse = JsonConvert.DeserializeObject<CurrencyResponseModel>(content);
+                if (currencyResponse == null)
                 {
                     return null;
                 }
-                return list.Result?.CurrencyInfoGeneral;
+                return currencyResponse.Result?.CurrencyInfoGeneral;
             }
         }
     }

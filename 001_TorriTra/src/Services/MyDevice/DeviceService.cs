@@ -43,14 +43,14 @@ namespace TorriTra.Services.MyDevice
 
         public async Task<bool> CheckDevice()
         {
-            var x = GetDeviceCode();
-            var y = await GetPublicKey();
+            var deviceCode = GetDeviceCode();
+            var publicKey = await GetPublicKey();
             // The stored DeviceCode becomes id, underscore, public key, while PureDeviceCode keeps
             // the bare id. For example, id abc and key k123 give abc_k123, and a null key gives
             // abc_.
-            var result = x + "_" + y;
+            var result = deviceCode + "_" + publicKey;
             Settings.DeviceCode = result;
-            Settings.PureDeviceCode = x;
+            Settings.PureDeviceCode = deviceCode;
             // RegisterDevice reads Settings.DeviceCode, so the settings must be written first.
             // CheckDevice returns true whatever registration returns.
             await RegisterDevice(result);
@@ -64,7 +64,7 @@ namespace TorriTra.Services.MyDevice
             var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/RegisterUser");
 
             // Os is the runtime platform in upper case, for example Android becomes ANDROID.
-            var ss = JsonConvert.SerializeObject(new RegisterModel()
+            var json = JsonConvert.SerializeObject(new RegisterModel()
             {
                 AppVersion = Settings.AppVersion,
                 DeviceCode = Settings.DeviceCode,
@@ -72,7 +72,7 @@ namespace TorriTra.Services.MyDevice
                 ReRegister = false,
                 Token = Settings.PushNotificationIdentifier
             });
-            var httpContent = new StringContent(ss
+            var httpContent = new StringContent(json
             , Encoding.UTF8, "application/json");
 
             var httpResponseMessage =  await client.PostAsync(url, httpContent);

@@ -23,14 +23,11 @@ namespace TorriTra.Services.MyProfile
 
             using var client = new HttpClient();
 
-            // The form body is a single field named SearchName with an empty value.
-            var email = "SearchName";
-            var interests = "";
-
             var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/GetSectors");
+            // The form body is a single field named SearchName with an empty value.
             var requestData = new List<KeyValuePair<string, string>>
             {
-                new KeyValuePair<string, string>(email, interests)
+                new KeyValuePair<string, string>("SearchName", "")
             };
             HttpContent httpContent = new FormUrlEncodedContent(requestData);
 
@@ -75,13 +72,13 @@ namespace TorriTra.Services.MyProfile
 
             // Status true adds the sector. RemoveUserSector posts to the same endpoint with Status
             // false.
-            var ss = JsonConvert.SerializeObject(new SectorRequestModel()
+            var json = JsonConvert.SerializeObject(new SectorRequestModel()
             {
                 DeviceCode = Settings.DeviceCode,
                 SectorId = sectorid,
                 Status = true,
             });
-            var httpContent = new StringContent(ss
+            var httpContent = new StringContent(json
             , Encoding.UTF8, "application/json");
 
             var httpResponseMessage = await client.PostAsync(url, httpContent);
@@ -103,13 +100,13 @@ namespace TorriTra.Services.MyProfile
             // remove the sector.
             var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/SetUserSector");
 
-            var ss = JsonConvert.SerializeObject(new SectorRequestModel()
+            var json = JsonConvert.SerializeObject(new SectorRequestModel()
             {
                 DeviceCode = Settings.DeviceCode,
                 SectorId = sectorid,
                 Status = false
             });
-            var httpContent = new StringContent(ss
+            var httpContent = new StringContent(json
             , Encoding.UTF8, "application/json");
 
             var httpResponseMessage = await client.PostAsync(url, httpContent);
@@ -130,7 +127,7 @@ namespace TorriTra.Services.MyProfile
 
             // A new model is built instead of sending the caller's, so only these five fields and
             // the device code are set.
-            var ss = JsonConvert.SerializeObject(new CustomerInfoModel()
+            var json = JsonConvert.SerializeObject(new CustomerInfoModel()
             {
                 DeviceCode = Settings.DeviceCode,
                 Email = customer.Email,
@@ -139,7 +136,7 @@ namespace TorriTra.Services.MyProfile
                 Phone = customer.Phone,
                 CompanyName=customer.CompanyName
             });
-            var httpContent = new StringContent(ss
+            var httpContent = new StringContent(json
             , Encoding.UTF8, "application/json");
 
             var httpResponseMessage = await client.PostAsync(url, httpContent);
@@ -182,12 +179,12 @@ namespace TorriTra.Services.MyProfile
             // code and the frequency id.
             var url = Settings.ApiUrl("https://api.tradeportal.example/api/Customer/UpdateProfileInfo");
 
-            var ss = JsonConvert.SerializeObject(new CustomerInfoModel()
+            var json = JsonConvert.SerializeObject(new CustomerInfoModel()
             {
                 DeviceCode = Settings.DeviceCode,
                 PushNotificationFrequencyId = frequencyId
             });
-            var httpContent = new StringContent(ss
+            var httpContent = new StringContent(json
             , Encoding.UTF8, "application/json");
 
             var httpResponseMessage = await client.PostAsync(url, httpContent);
