@@ -83,10 +83,10 @@ namespace TorriTra.ViewModels
                     {
                         // The local list is changed only after the server confirms, then a new
                         // list is assigned so the Settings setter runs and stores it; changing
-                        // tList alone would not save it.
-                        List<SectorMinimizedModel> tList = Settings.UserSectorList;
-                        tList.Add(new SectorMinimizedModel() { SectorCode = sector.SectorCode, Id = sector.Id });
-                        Settings.UserSectorList = new List<SectorMinimizedModel>(tList);
+                        // userSectorList alone would not save it.
+                        List<SectorMinimizedModel> userSectorList = Settings.UserSectorList;
+                        userSectorList.Add(new SectorMinimizedModel() { SectorCode = sector.SectorCode, Id = sector.Id });
+                        Settings.UserSectorList = new List<SectorMinimizedModel>(userSectorList);
                         AddSector(SectorGrid, sectorName, sector.Id);
                     }
                     else
@@ -106,10 +106,10 @@ namespace TorriTra.ViewModels
         {
             if (grid != null)
             {
-                var parentGrid = grid.Parent as StackLayout;
-                if (parentGrid != null)
+                var parentStackLayout = grid.Parent as StackLayout;
+                if (parentStackLayout != null)
                 {
-                    SectorStackLayout = parentGrid;
+                    SectorStackLayout = parentStackLayout;
 
                     Frame mainFrame = new Frame()
                     {
@@ -122,7 +122,7 @@ namespace TorriTra.ViewModels
                         IsClippedToBounds = true
                     };
 
-                    Label lb = new Label()
+                    Label sectorLabel = new Label()
                     {
                         Text = sectorName,
                         TextColor = Color.Gray,
@@ -133,7 +133,7 @@ namespace TorriTra.ViewModels
                         Margin = new Thickness(10, 0, 0, 0)
                     };
 
-                    Label tv = new Label()
+                    Label dashLabel = new Label()
                     {
                         Text = "-",
                         TextColor = Color.Gray,
@@ -155,8 +155,8 @@ namespace TorriTra.ViewModels
                     contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(9, GridUnitType.Star) });
                     contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-                    contentGrid.Children.Add(lb, 0, 0);
-                    contentGrid.Children.Add(tv, 1, 0);
+                    contentGrid.Children.Add(sectorLabel, 0, 0);
+                    contentGrid.Children.Add(dashLabel, 1, 0);
 
                     Image deleteImage = new Image()
                     {
@@ -192,38 +192,38 @@ namespace TorriTra.ViewModels
                     var tapGesture = new TapGestureRecognizer();
                     tapGesture.Tapped += tapped;
 
-                    var tapGesture2 = new TapGestureRecognizer();
+                    var deleteTapGesture = new TapGestureRecognizer();
 
                     // The sector id is captured per row, so each delete image removes only its own
                     // sector.
-                    tapGesture2.Tapped += new EventHandler(async (s, e) =>
+                    deleteTapGesture.Tapped += new EventHandler(async (s, e) =>
                     {
                         var isRemoved = await _profileService.RemoveUserSector(sectorId);
 
                         if (isRemoved)
                         {
-                            List<SectorMinimizedModel> tList = Settings.UserSectorList;
+                            List<SectorMinimizedModel> userSectorList = Settings.UserSectorList;
 
                             // Remove with a null item, when the id is not in the local list,
                             // returns false and leaves the list unchanged.
-                            tList.Remove(tList.FirstOrDefault(x => x.Id == sectorId));
+                            userSectorList.Remove(userSectorList.FirstOrDefault(x => x.Id == sectorId));
 
-                            Settings.UserSectorList = new List<SectorMinimizedModel>(tList);
+                            Settings.UserSectorList = new List<SectorMinimizedModel>(userSectorList);
                             var tappedImg = s as Image;
                             if (tappedImg != null)
                             {
-                                var newCont = tappedImg.Parent as Grid;
-                                if (newCont != null)
+                                var rowGrid = tappedImg.Parent as Grid;
+                                if (rowGrid != null)
                                 {
-                                    var mainContent = newCont.Parent as StackLayout;
+                                    var mainContent = rowGrid.Parent as StackLayout;
                                     if (mainContent != null)
                                     {
                                         // The row slides fully off screen over 200 ms; the extra
                                         // 205 ms wait lets it finish before removal so it does not
                                         // vanish mid-animation.
-                                        await newCont.TranslateTo(-DeviceWidth, 0, 200);
+                                        await rowGrid.TranslateTo(-DeviceWidth, 0, 200);
                                         await Task.Delay(205);
-                                        mainContent.Children.Remove(newCont);
+                                        mainContent.Children.Remove(rowGrid);
                                     }
                                 }
                             }
@@ -236,7 +236,7 @@ namespace TorriTra.ViewModels
 
                     mainFrame.GestureRecognizers.Add(tapGesture);
 
-                    deleteImage.GestureRecognizers.Add(tapGesture2);
+                    deleteImage.GestureRecognizers.Add(deleteTapGesture);
 
                     mainFrame.Content = contentGrid;
                     // Order matters: the delete image is added first so the frame added next sits
@@ -245,7 +245,7 @@ namespace TorriTra.ViewModels
 
                     mainFrameGrid.Children.Add(mainFrame);
 
-                    parentGrid.Children.Add(mainFrameGrid);
+                    parentStackLayout.Children.Add(mainFrameGrid);
                 }
             }
         }
@@ -263,15 +263,15 @@ namespace TorriTra.ViewModels
                     // from the cached sectorModels.
                     if ((sectorModels == null) || (sectorModels.Count == 0))
                     {
-                        var s = await _profileService.GetSectors();
-                        if (s is null)
+                        var sectors = await _profileService.GetSectors();
+                        if (sectors is null)
                         {
                             _dialogService.ShowResultPopup("Sektör verisine erişilemedi, lütfen daha sonra tekrar deneyin", "", "Tamam", true);
                             return;
                         }
                         // Sectors with no code, or already in the user's list, are left out of the
                         // picker by their code.
-                        foreach (var item in s)
+                        foreach (var item in sectors)
                         {
                             if (item.SectorCode != null)
                             {
@@ -281,7 +281,7 @@ namespace TorriTra.ViewModels
                         }
                         // Assigned after the loop, so a fetch that returned null leaves the cache
                         // empty and the next tap fetches again.
-                        sectorModels = s;
+                        sectorModels = sectors;
                     }
                     else
                     {
@@ -385,12 +385,12 @@ namespace TorriTra.ViewModels
             }
             else if (result.Errors.Count > 0)
             {
-                var s = "";
+                var errorMessage = "";
                 foreach (var item in result.Errors)
                 {
-                    s += " - " + item;
+                    errorMessage += " - " + item;
                 }
-                _dialogService.ShowResultPopup(s, "", "Tamam", true);
+                _dialogService.ShowResultPopup(errorMessage, "", "Tamam", true);
                 return;
             }
             else if (result.Errors.Count == 0)

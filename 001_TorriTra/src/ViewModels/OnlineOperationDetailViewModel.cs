@@ -13,10 +13,10 @@ namespace TorriTra.ViewModels
         public override void Initialize(object data)
         {
             // Any other data, including null, leaves Title and Url unchanged.
-            if (data is OnlineOperationModel vo)
+            if (data is OnlineOperationModel operation)
             {
-                Title = vo.Title;
-                Url = vo.Url;
+                Title = operation.Title;
+                Url = operation.Url;
             }
 
             // Runs for any data, matched or not.
