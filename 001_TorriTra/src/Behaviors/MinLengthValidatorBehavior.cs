@@ -29,14 +29,12 @@ namespace TorriTra.Behaviors
             // A MinLength of 0 still needs at least two characters to pass.
             if (MinLength == 0)
             {
-                var isValid = false;
-                isValid = e.NewTextValue.Length > 1;
+                var isValid = e.NewTextValue.Length > 1;
                 ((Entry)sender).TextColor = isValid ? Color.Default : Color.Red;
             }
             else
             {
-                var isValid = false;
-                isValid = e.NewTextValue.Length >= MinLength;
+                var isValid = e.NewTextValue.Length >= MinLength;
                 ((Entry)sender).TextColor = isValid ? Color.Default : Color.Red;
             }
         }

@@ -75,10 +75,10 @@ namespace TorriTra.CustomControls
 
                 // The service call comes first so the ticks and the saved filter change only after
                 // it succeeds. On failure an error is shown and nothing local changes.
-                var apiResultMessage = await _notificationSettingsService
+                var isUpdatable = await _notificationSettingsService
                    .UpdateAllNotificationCategories(hasSelectedNotification);
                 List<int> CategoryFilterList = Settings.UserCategoryFilterList;
-                if (!apiResultMessage)
+                if (!isUpdatable)
                 {
                     _dialogService.ShowResultPopup("Güncelleme şuan yapılamıyor. Lütfen daha sonra tekrar deneyin.", "", "Tamam", true, null);
                     return;

@@ -29,7 +29,7 @@ namespace TorriTra.Views.Phone
                 var context = BindingContext as AnnouncementViewModel;
                 // Captured before the await, so removal follows the mode that was active when the
                 // tap happened.
-                var _isFavorite = context.IsFavoritesOnly;
+                var isFavoritesOnly = context.IsFavoritesOnly;
 
                 bool result = await announceContext.SetFavorite(button.BindingContext as Models.AnnouncementModel);
                 if (result)
@@ -54,10 +54,10 @@ namespace TorriTra.Views.Phone
                 // In favourites-only mode, a successful unmark removes the item. The empty-list
                 // label is then shown once nothing remains. This needs ItemsSource to be an
                 // ObservableCollection.
-                if (result && _isFavorite)
+                if (result && isFavoritesOnly)
                 {
                     ((ObservableCollection<Models.AnnouncementModel>)announcementsListView.ItemsSource).Remove(button.BindingContext as Models.AnnouncementModel);
-                    if ((ObservableCollection<Models.AnnouncementModel>)announcementsListView.ItemsSource == null || ((ObservableCollection<Models.AnnouncementModel>)announcementsListView.ItemsSource).Count == 0)
+                    if (announcementsListView.ItemsSource == null || ((ObservableCollection<Models.AnnouncementModel>)announcementsListView.ItemsSource).Count == 0)
                         lblEmptyView.IsVisible = true;
                 }
 
